@@ -70,13 +70,9 @@ namespace FendeBex.CS
 		{
 			// The DataSet name "DataTable" becomes the root element of the written Xml.
 			System.Data.DataSet	ds = new DataSet("DataTable");
-			// A DataTable can belong to only one DataSet, so a table already in one is copied
-			// rather than moved. A standalone table is added directly, which leaves it owned by
-			// the temporary DataSet afterwards.
-			if (dt.DataSet == null)
-				ds.Tables.Add(dt);
-			else
-				ds.Tables.Add(dt.Copy());
+			// A DataTable can belong to only one DataSet, so the table is copied rather than
+			// moved; the caller's table stays standalone or in its own DataSet.
+			ds.Tables.Add(dt.Copy());
 			return ds;
 		}
 
@@ -93,8 +89,6 @@ namespace FendeBex.CS
 		// This method serializes a DataView to a Stream (as Xml).
 		public static void WriteDataView(System.Data.DataView dv, Stream stm, XmlWriteMode mode)
 		{
-			// The new table has no DataSet, so CreateTempDataSet adds it directly without a second
-			// copy.
 			DataTable dt = CreateTempTable(dv);
 			WriteDataTable(dt, stm, mode);
 		}
